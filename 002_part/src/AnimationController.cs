@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields or behaviour beyond an empty constructor.
+/// </summary>
+public class AnimationController : MonoBehaviour {
+
+	public AnimationController () {}
+}
