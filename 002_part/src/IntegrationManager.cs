@@ -441,6 +441,7 @@ public class IntegrationManager : MonoBehaviour
 			
 			// Invoke the C# delegate using the underlying Java interface.
 			HZIncentivizedAd.SetDisplayListener (listener);
+			HZIncentivizedAd.Show ();
 		}
 		
 		HZIncentivizedAd.Fetch ();
@@ -475,6 +476,7 @@ public class IntegrationManager : MonoBehaviour
 			
 			// Invoke the C# delegate using the underlying Java interface.
 			HZIncentivizedAd.SetDisplayListener (listener);
+			HZIncentivizedAd.Show ();
 		}
 		else if (NeedPopup) {
 				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
@@ -1032,16 +1034,13 @@ public class IntegrationManager : MonoBehaviour
 		StartUnityAds ();
 			StartHeyzApp ();
 		UM_InAppPurchaseManager.Client.Connect();
-		UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 		UM_InAppPurchaseManager.Client.OnServiceConnected += OnConnectFinished;
 
 		Chartboost.didFailToLoadRewardedVideo += didFailToLoadRewardedVideo;
 		Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
-		Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;
 		Chartboost.didClickRewardedVideo += didClickRewardedVideo;
 		Chartboost.didCacheRewardedVideo += didCacheRewardedVideo;
 		Chartboost.shouldDisplayRewardedVideo += shouldDisplayRewardedVideo;
-		Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
 
 		if (hasServices) {
 			UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
