@@ -267,8 +267,6 @@ public static class Scenes
         for (int i = 0; i < 8; i++) wheel.sectors[i] = new BonusItem { ID = i + 1, ProbabilityPercent = percents[i], Angle = i * 45f };
         wheel.spinUI = spinUI;
         spinUI.refBonus = wheel;
-        spinUI.playBtn = Btn("SpinPlay", spin, spinUI, "ButtonPressed", "Play");
-        spinUI.buyspinBtn = Btn("BuySpin", spin, spinUI, "ButtonPressed", "buySpin");
         spinUI.rewardPanel = Obj("RewardPanel", spin, false);
         spinUI.rewardText = Label("RewardText", spinUI.rewardPanel, "Congratulations");
         spinUI.rewardText2 = Label("RewardText2", spinUI.rewardPanel);
@@ -278,6 +276,8 @@ public static class Scenes
         spinUI.RemaingingSpins = Label("RemainingSpins", spin);
         spinUI.BuyPanel = Obj("BuyPanel", spin);
         spinUI.FreeSpinPanel = Obj("FreeSpinPanel", spin);
+        spinUI.playBtn = Btn("SpinPlay", spinUI.FreeSpinPanel, spinUI, "ButtonPressed", "Play");
+        spinUI.buyspinBtn = Btn("BuySpin", spinUI.BuyPanel, spinUI, "ButtonPressed", "buySpin");
         spinUI.TimerPanel = Obj("TimerPanel", spin);
         spinUI.HR = Label("HR", spinUI.TimerPanel);
         spinUI.Min = Label("Min", spinUI.TimerPanel);
@@ -543,7 +543,7 @@ public static class Scenes
         race.cams = new GameObject[corners.Length];
         for (int i = 0; i < corners.Length; i++) race.cams[i] = Obj("Checkpoint" + i, null, true, corners[i]);
         race.playerCars = new[] { Obj("PlayerCar", null, true, new Vector3(0, 0, -5)) };
-        race.totalAICars = new[] { Obj("Opponent1", null, true, new Vector3(-3, 0, -8)), Obj("Opponent2", null, true, new Vector3(3, 0, -4)), Obj("Opponent3", null, true, new Vector3(-3, 0, -2)) };
+        race.totalAICars = new[] { Obj("Opponent1", null, true, new Vector3(-3, 0, -12)), Obj("Opponent2", null, true, new Vector3(3, 0, -8)), Obj("Opponent3", null, true, new Vector3(-3, 0, -2)) };
         race.positionLabel = Label("Position", menu);
         race.lapsLabel = Label("Laps", menu);
         race.wrongWay = Label("WrongWay", menu);
