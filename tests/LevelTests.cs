@@ -259,4 +259,51 @@ public class LevelTests
         Assert.True(grenade);
         Assert.Equal(90f, Player.Health);
     }
+
+    static void Facing(Transform from, Vector3 to) { Assert.True(Vector3.Dot(from.forward, (to - from.position).normalized) > 0.99f); }
+
+    [Fact]
+    public void SceneHelpersFollowFaceSpinScrollAndReset()
+    {
+        Begin();
+        GameObject map = World.Named("MapCamera");
+        float gap = Vector3.Distance(map.transform.position, Player.transform.position);
+        World.Do("wait 0.1");
+        Assert.True(Vector3.Distance(map.transform.position, Player.transform.position) < gap);
+
+        Transform cam = Camera.main.transform, upper = World.Find<MouseLooking_TC>().RotateUpperBody;
+        World.Do("down AimArea", "axis Mouse X 90", "axis Mouse X 0", "up AimArea");
+        Assert.Equal(90f, upper.eulerAngles.y, 1);
+        Assert.Equal(90f, cam.eulerAngles.y, 1);
+        Facing(cam, upper.position);
+
+        Enemy_AIController attacker = Robots("AttackerRobot")[0], idle = Robots("IdleRobot")[0];
+        Facing(attacker.GetComponent<EnemyHealth>().DisableHealth.transform, cam.position);
+        Facing(idle.GetComponent<EnemyHealth>().DisableHealth.transform, cam.position);
+        Vector3 screen = Camera.main.WorldToScreenPoint(attacker.transform.position + new Vector3(0, 0.35f, 0));
+        Assert.True(Vector3.Distance(World.Named("HealthPanel(Clone)").transform.position, screen) < 0.01f);
+        Assert.Equal(attacker.Pelvis.position + new Vector3(0, 0.1f, 0), attacker.Top.position);
+        Facing(World.Find<ArrowTargetScript>().transform, World.Find<ArrowTargetScript>().LookAtTarget.position);
+
+        Transform radar = World.Named("Radar").transform;
+        float yaw = radar.eulerAngles.y;
+        World.Do("wait 0.1");
+        Assert.Equal(25f, Mathf.DeltaAngle(yaw, radar.eulerAngles.y), 0);
+        Assert.NotEqual(Vector2.zero, World.Named("Road").GetComponent<MeshRenderer>().material.GetTextureOffset("_MainTex"));
+
+        CircleRings ring = World.Find<CircleRings>();
+        Color color = ring.GetComponent<MeshRenderer>().materials[0].color;
+        Assert.Equal(color.b == 1 ? (color.g == 1 ? 300 : 250) : color.g == 1 ? 200 : 150, ring.RingPointsCounter);
+
+        Heli heli = World.Find<Heli>();
+        heli.transform.Rotate(new Vector3(10, 20, 30));
+        heli.SetRotaion();
+        Assert.Equal(Vector3.zero, heli.transform.localEulerAngles);
+
+        Enemy_Health dummy = World.Find<Enemy_Health>();
+        dummy.SendMessage("TakeDamage", 30f);
+        Assert.Equal(70f, dummy.HealthSlider.value);
+        dummy.SendMessage("TakeDamage", 80f);
+        Assert.Equal(0f, dummy.Health);
+    }
 }

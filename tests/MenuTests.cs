@@ -323,4 +323,27 @@ public class MenuTests
         sound.StopMusic();
         Assert.False(sound.audioMusic.isPlaying);
     }
+
+    [Fact]
+    public void FadingAndTheLoadingBarRun()
+    {
+        World.Open("MainMenuScene");
+        Fading fading = World.Find<GameController>().GetComponent<Fading>();
+        fading.enabled = true;
+        fading.alpha = 0;
+        Assert.Equal(0.8f, fading.BeginFade(1));
+        World.Do("wait 0.5");
+        Assert.Equal(0.4f, fading.alpha, 1);
+        Assert.Contains(GUI.LastFrame, d => d.owner == "GameController" && d.kind == "texture");
+
+        World.Open("MissionSelection");
+        World.Do("click Continue");
+        Assert.False(World.Shown("Continue"));
+        Assert.True(World.Shown("ProgressBarPanel"));
+        Image bar = World.Named("ProgressBar").GetComponent<Image>();
+        float seen = 0;
+        for (int i = 0; i < 20 && Engine.SceneName == "MissionSelection"; i++) { seen = Math.Max(seen, bar.fillAmount); Engine.Frame(); }
+        Assert.True(seen > 0);
+        Assert.Equal("PlayScene", Engine.SceneName);
+    }
 }
