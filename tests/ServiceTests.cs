@@ -10,6 +10,10 @@ public class ServiceTests
     [Fact]
     public void RewardedVideoPaysMissilesOrCashOnlyWhenFinished()
     {
+        World.Open("MainMenuScene");
+        Services.ShowUnityAds_RewardedVideo();
+        Assert.Equal("Get your reward", World.Text("Title"));
+
         World.Open("GamePlay");
         World.Do("click TapToStart");
         World.Find<UIManager>().ShowRewardedVideo();
