@@ -60,13 +60,11 @@ public static class Scenes
         return b;
     }
 
-    /// <summary>A button that shows some objects and hides others, for moves between panels that no script makes.</summary>
-    static Button Switch(string name, GameObject parent, GameObject[] show, GameObject[] hide, bool active = true)
+    /// <summary>Makes a button show some objects and hide others, for moves between panels that no script makes.</summary>
+    static void Switch(Button b, GameObject[] show, GameObject[] hide)
     {
-        Button b = Btn(name, parent, null, null, null, active);
         foreach (GameObject go in hide) b.onClick.AddPersistentListener(go, "SetActive", false);
         foreach (GameObject go in show) b.onClick.AddPersistentListener(go, "SetActive", true);
-        return b;
     }
 
     static Camera MainCamera(Vector3 position)
@@ -194,12 +192,10 @@ public static class Scenes
         ui.backMoreGame = Obj("BackMoreGame", canvas, false);
 
         // main menu and mission selection: moves that no script makes
-        Switch("Play", mainMenu, new[] { missions, ui.backMissionSelectionBtn }, new[] { mainMenu, ui.backExitBtn });
-        Switch("Spin", mainMenu, new[] { spin, ui.backSpin }, new GameObject[0]);
-        Switch("Mission1", missions, new[] { robots, ui.backVehicleScreenBtn }, new[] { missions, ui.backMissionSelectionBtn });
-        Button backMissions = ui.backMissionSelectionBtn.AddComponent<Button>();
-        foreach (GameObject go in new[] { missions, ui.backMissionSelectionBtn }) backMissions.onClick.AddPersistentListener(go, "SetActive", false);
-        foreach (GameObject go in new[] { mainMenu, ui.backExitBtn }) backMissions.onClick.AddPersistentListener(go, "SetActive", true);
+        Switch(Btn("Play", mainMenu, null, null), new[] { missions, ui.backMissionSelectionBtn }, new[] { mainMenu, ui.backExitBtn });
+        Switch(Btn("Spin", mainMenu, null, null), new[] { spin, ui.backSpin }, new GameObject[0]);
+        Switch(Btn("Mission1", missions, null, null), new[] { robots, ui.backVehicleScreenBtn }, new[] { missions, ui.backMissionSelectionBtn });
+        Switch(ui.backMissionSelectionBtn.AddComponent<Button>(), new[] { mainMenu, ui.backExitBtn }, new[] { missions, ui.backMissionSelectionBtn });
 
         // robot selection
         VehicleSelection vehicles = robots.AddComponent<VehicleSelection>();
@@ -438,12 +434,12 @@ public static class Scenes
         // the level's screens
         UIManager ui = Obj("GameUI", canvas).AddComponent<UIManager>();
         ui.UIParent = canvas;
-        InGameController level1 = Obj("InGameController").AddComponent<InGameController>();
-        level1.levelManger = levels;
-        level1.ref_UIManager = ui;
-        level1.ref_MouseLooking = looking;
-        level1.levelMissile = new[] { 3, 3, 3, 4, 4, 4, 5, 5, 5, 6 };
-        level1.TotalEnemyText = Label("TotalEnemy", canvas);
+        InGameController inGame = Obj("InGameController").AddComponent<InGameController>();
+        inGame.levelManger = levels;
+        inGame.ref_UIManager = ui;
+        inGame.ref_MouseLooking = looking;
+        inGame.levelMissile = new[] { 3, 3, 3, 4, 4, 4, 5, 5, 5, 6 };
+        inGame.TotalEnemyText = Label("TotalEnemy", canvas);
         ui.Missile_Text = Label("MissileLeft", canvas);
         ui.missileCount_txt = Label("MissileCount", canvas);
         ui.TabButtonPanel = Obj("TapToStartPanel", canvas);
