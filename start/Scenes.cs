@@ -286,14 +286,20 @@ public static class Scenes
 
     // ---- the level ----
 
-    static GameObject Robot(string name, Enemy_Type type, F3DFXType weapon, float damage, GameObject grenade, GameObject canvas, Transform camera)
+    /// <summary>A robot's body: its tag, a sphere collider about its middle and an animator.</summary>
+    static GameObject Body(GameObject go, string tag)
     {
-        GameObject robot = Asset(name);
-        robot.tag = "Enemy";
-        SphereCollider body = robot.AddComponent<SphereCollider>();
+        go.tag = tag;
+        SphereCollider body = go.AddComponent<SphereCollider>();
         body.center = new Vector3(0, 1, 0);
         body.radius = 1f;
-        robot.AddComponent<Animator>();
+        go.AddComponent<Animator>();
+        return go;
+    }
+
+    static GameObject Robot(string name, Enemy_Type type, F3DFXType weapon, float damage, GameObject grenade, GameObject canvas, Transform camera)
+    {
+        GameObject robot = Body(Asset(name), "Enemy");
         robot.AddComponent<Enemy_Animation>();
         NavMeshAgent agent = robot.AddComponent<NavMeshAgent>();
         agent.stoppingDistance = 1f;
@@ -364,12 +370,7 @@ public static class Scenes
         GameObject canvas = Obj("Canvas");
 
         // the player
-        GameObject player = Obj("Player");
-        player.tag = "Player";
-        SphereCollider body = player.AddComponent<SphereCollider>();
-        body.center = new Vector3(0, 1, 0);
-        body.radius = 1f;
-        player.AddComponent<Animator>();
+        GameObject player = Body(Obj("Player"), "Player");
         player.AddComponent<Rigidbody>();
         player.AddComponent<PlayerCharacterController>();
         NavMeshAgent playerAgent = player.AddComponent<NavMeshAgent>();
