@@ -120,7 +120,7 @@ public static class Commands
                 Vector3 to = enemy.transform.position + Vector3.up - from.position, look = from.forward;
                 float bearing = Mathf.DeltaAngle(Mathf.Atan2(look.x, look.z) * Mathf.Rad2Deg, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
                 float pitch = Pitch(to) - Pitch(look);
-                s.AppendLine("  enemy " + enemy.name + ": " + to.magnitude.ToString("F1") + " m, bearing " + bearing.ToString("+0;-0") + " deg, pitch " + pitch.ToString("+0;-0")
+                s.AppendLine("  enemy " + enemy.name + ": " + to.magnitude.ToString("F1") + " m, bearing " + bearing.ToString("+0;-0;+0") + " deg, pitch " + pitch.ToString("+0;-0;+0")
                     + " deg, health " + enemy.GetComponent<EnemyHealth>().Health);
             }
         }
