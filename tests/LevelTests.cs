@@ -113,6 +113,44 @@ public class LevelTests
         Assert.True(attacker.ref_WeaponController.enemyFiring);
     }
 
+    /// <summary>Waits for the robot's burst to end, then checks it fires again after its 3 s reload, for 3 s.</summary>
+    static void FiresInThreeSecondBursts(Enemy_AIController robot)
+    {
+        for (int i = 0; i < 400 && robot.Current_AttackTime < robot.Next_AttackTime; i++) Engine.Frame();
+        World.Do("wait 3.1");
+        Assert.True(robot.ref_WeaponController.enemyFiring);
+        World.Do("wait 3.2");
+        Assert.False(robot.ref_WeaponController.enemyFiring);
+    }
+
+    [Fact]
+    public void RobotsFireInBurstsAndRelocateWhenTheirShotIsBlocked()
+    {
+        Begin();
+        Player.Health = 1000f;
+        FiresInThreeSecondBursts(Robots("IdleRobot")[0]);
+
+        World.Open("GamePlay");
+        Player.transform.position = new Vector3(0, 0, -400);
+        World.Do("click TapToStart", "wait 4");
+        Enemy_AIController attacker = Robots("AttackerRobot")[0];
+        attacker.SendMessage("TakeDamage", 10f);
+        FiresInThreeSecondBursts(attacker);
+        Assert.Equal(ENEMY_STATE.CHASE, attacker.states);
+
+        Begin();
+        attacker = Robots("AttackerRobot")[0];
+        GameObject wall = new GameObject("Wall");
+        wall.transform.position = Player.transform.position;
+        wall.AddComponent<BoxCollider>().size = new Vector3(4, 6, 4);
+        for (int i = 0; i < 800 && attacker.states != ENEMY_STATE.ATTACK; i++) Engine.Frame();
+        for (int i = 0; i < 400 && attacker.states == ENEMY_STATE.ATTACK; i++) Engine.Frame();
+        Assert.NotEqual(ENEMY_STATE.ATTACK, attacker.states);
+        for (int i = 0; i < 800 && attacker.states != ENEMY_STATE.ATTACK; i++) Engine.Frame();
+        World.Do("wait 1");
+        Assert.Equal(ENEMY_STATE.ATTACK, attacker.states);
+    }
+
     [Fact]
     public void PlayerAimsMovesFiresAndRunsOutOfMissiles()
     {
@@ -143,6 +181,15 @@ public class LevelTests
         Assert.Equal(1f, Time.timeScale);
         World.Do("click Missile");
         Assert.Equal(1, PlayerPrefs.GetInt("TotalMissile"));
+
+        // a press is seen in its own frame, even in frames with no physics step
+        Time.timeScale = 0.1f;
+        for (int i = 0; i < 3; i++)
+        {
+            Input.PressButton("Fire1");
+            Engine.Frame();
+            Assert.True(Player.GetComponent<Animator>().GetBool("Fire"));
+        }
     }
 
     [Fact]
@@ -163,7 +210,9 @@ public class LevelTests
         robot.SendMessage("TakeDamage", 10f);
         Assert.Equal(1, Level.DeadCount);
 
-        World.Do("wait 15.1");
+        World.Do("wait 0.5");
+        Assert.Equal(1f, robot.GetComponentInChildren<MeshRenderer>().material.GetFloat(Shader.PropertyToID("_BurnOut")), 1);
+        World.Do("wait 14.6");
         Assert.False(robot);
     }
 
@@ -240,7 +289,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void GrenadeHurtsThePlayerNearbyAndExplodesUnlessAnEnemyIsFirst()
+    public void GrenadeHurtsThePlayerNearbyAndExplodesWhenAnEnemyIsFoundFirst()
     {
         Begin();
         GameObject prefab = Level.enemySpawner.HeavyRobotPrefab[0].GetComponentInChildren<WeaponLauncher>().Missile;
@@ -252,12 +301,16 @@ public class LevelTests
         Assert.True(World.Named("Explosion").GetComponent<Detonator>().exploded);
         Assert.True(World.Named("Explosion").GetComponent<DetonatorForce>().applied);
 
-        Enemy_AIController robot = Robots()[0];
-        grenade = (GameObject)UnityEngine.Object.Instantiate(prefab, robot.transform.position + Vector3.up, Quaternion.identity);
+        // an enemy's body that the blast lists before the player's
+        GameObject first = World.Named("Canvas");
+        first.tag = "Enemy";
+        first.transform.position = Player.transform.position;
+        first.AddComponent<SphereCollider>();
+        grenade = (GameObject)UnityEngine.Object.Instantiate(prefab, Player.transform.position + new Vector3(0, 1, 3), Quaternion.identity);
         grenade.SendMessage("OnCollisionEnter");
         World.Do("wait 0.02");
-        Assert.True(grenade);
-        Assert.Equal(90f, Player.Health);
+        Assert.False(grenade);
+        Assert.Equal(80f, Player.Health);
     }
 
     static void Facing(Transform from, Vector3 to) { Assert.True(Vector3.Dot(from.forward, (to - from.position).normalized) > 0.99f); }

@@ -115,7 +115,8 @@ public class MenuTests
         World.Do("click ClaimOK");
         Assert.False(World.Shown("ClaimPanel"));
         Assert.False(World.Shown("FreeSpinPanel"));
-        Assert.Equal("23", World.Text("HR"));
+        Assert.Equal("22", World.Text("HR"));
+        Assert.Equal(":59", World.Text("Sec"));
 
         PlayerPrefs.SetInt("TotalCash", 40);
         World.Do("click BuySpin");
@@ -127,6 +128,7 @@ public class MenuTests
         Assert.Equal(50, World.Cash);
         World.Do("wait 3.1");
         Assert.True(World.Shown("RewardPanel"));
+        Assert.False(Clickable("SpinPlay"));
         World.Do("click RewardOK", "click ClaimOK", "click BackSpin");
         Assert.False(World.Shown("DailySpin"));
     }
@@ -138,7 +140,7 @@ public class MenuTests
         World.Open("MainMenuScene", lastSpin(22));
         World.Do("click Spin");
         Assert.False(World.Shown("FreeSpinPanel"));
-        Assert.Equal("1", World.Text("HR"));
+        Assert.Equal("0", World.Text("HR"));
 
         World.Open("MainMenuScene", lastSpin(23));
         World.Do("click Spin");

@@ -31,6 +31,11 @@ public class ServiceTests
         Assert.Equal("Video Failed", World.Text("Title"));
         Assert.Equal(100, World.Cash);
         Assert.Equal(2, PlayerPrefs.GetInt("TotalMissile"));
+
+        Services.NeedPopup = false;
+        Advertisement.NextResult = ShowResult.Finished;
+        World.Find<UIManager>()._ShowRewardedVideoCash();
+        Assert.Equal(200, World.Cash);
     }
 
     [Fact]
@@ -38,6 +43,12 @@ public class ServiceTests
     {
         World.Open("MainMenuScene");
         Assert.True(World.Printed("[ads] banner 1 shown"));
+        Assert.True(World.Printed("[unity ads] initialised 1000000"));
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Advertisement.isInitialized = false;
+        Services.UnityAds_iOSID = "2000000";
+        Services.StartUnityAds();
+        Assert.True(World.Printed("[unity ads] initialised 2000000"));
         Services.ShowAdmobInterstetials();
         Services.ShowChartBoost_Interstitial();
         Services.ShowUnity_SkipableVideo();
@@ -90,7 +101,10 @@ public class ServiceTests
         Assert.Equal("Player", World.Text("PlayerName"));
         Assert.Equal("Connected", World.Text("PlayerRegisteredID"));
         World.Do("wait 0.04");
-        Assert.NotNull(Services.PlayerIcon.overrideSprite);
+        Sprite icon = Services.PlayerIcon.overrideSprite;
+        Assert.NotNull(icon);
+        World.Do("wait 0.02");
+        Assert.Same(icon, Services.PlayerIcon.overrideSprite);
 
         Services.ShowLeaderBoardUI();
         Assert.True(World.Printed("[game services] score 150 to leaderboard_high_score"));
@@ -112,6 +126,7 @@ public class ServiceTests
         World.Open("MainMenuScene");
         Engine.ApplicationPause(true);
         Assert.True(World.Printed("[notifications] built #0 Robots: Your daily bonus is waiting in 86400 s"));
+        Assert.True(World.Printed("[notifications] scheduled #0 in 86400 s"));
         Engine.ApplicationPause(false);
         Assert.True(World.Printed("[notifications] all cancelled"));
     }

@@ -240,7 +240,7 @@ public class DOT : MonoBehaviour
         StartCoroutine(Loadcoins("bin/Data/shardassets7.assets"));
     }
 
-    void load_img(string name, int width, int height, Texture2D tex)
+    void load_img(string name, int width, int height, ref Texture2D tex)
     {
         string path = Application.streamingAssetsPath + "/" + name;
 

@@ -38,7 +38,7 @@ public class BurnOutShader : MonoBehaviour
             for (int i = 0; i < allRenderer.Count; i++)
             {
                 allRenderer[i].material = burnOutMat;
-                allRenderer[i].material.SetFloat(BurnoutID, Mathf.Lerp(0f, 2f, burnOuTime * Time.deltaTime));
+                allRenderer[i].material.SetFloat(BurnoutID, Mathf.Lerp(0f, 2f, burnOuTime * BurnBurnTime));
             }
         }
     }

@@ -122,8 +122,8 @@ public class DailySpinManager : MonoBehaviour
     /// </summary>
     public void UpdateNextDay()
     {
-        consumeTodaysBonus();
         currentDay = PlayerPrefs.GetInt("DailyLoginDay",1);
+        consumeTodaysBonus();
         currentDay++;        
         PlayerPrefs.SetInt("DailyLoginDay",currentDay);
         PlayerPrefs.SetString("DailyLoginTime", System.DateTime.Now.ToBinary().ToString());

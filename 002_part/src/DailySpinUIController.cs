@@ -75,11 +75,11 @@ public class DailySpinUIController : MonoBehaviour {
 
         if (!manager.isSpinAvailable)
         {
-            // Shows the complements of the elapsed components. An elapsed 2h10m5s displays
-            // 21:49:55.
-            HR.text = (23 - manager.hours()).ToString();
+            // Counts down the whole seconds left of the 23 hours. An elapsed 2h10m5.5s displays
+            // 20:49:54.
+            HR.text = (22 - manager.hours()).ToString();
             Min.text = ":"+ (59 - manager.Min()).ToString();
-            Sec.text = ":" + (60 - manager.Sec()).ToString();
+            Sec.text = ":" + (59 - manager.Sec()).ToString();
             FreeSpinPanel.SetActive(false);
             BuyPanel.SetActive(true);
         }
@@ -179,7 +179,6 @@ public class DailySpinUIController : MonoBehaviour {
             playBtn.interactable = true;
         buyspinBtn.interactable = true;
         showRewardPopUp(choice);
-        playBtn.interactable = true;
         Debug.Log("Spin Complete");
         backSpin.GetComponent<Button>().interactable = true;
     }

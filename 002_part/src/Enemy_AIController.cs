@@ -298,7 +298,7 @@ public class Enemy_AIController : MonoBehaviour
                 {
                     FillCirle.enabled = true;
                     FillCirle.fillAmount = FillCirle.fillAmount + (1f / 3f) * Time.deltaTime;
-                    Invoke("DefenderWaitForAttack", 3f);
+                    if (!IsInvoking("DefenderWaitForAttack")) Invoke("DefenderWaitForAttack", 3f);
                     ref_WeaponController.enemyFiring = false;
                     ref_WeaponController.StopAllCoroutines();
                 }
@@ -456,7 +456,7 @@ public class Enemy_AIController : MonoBehaviour
                     ref_WeaponController.enemyFiring = false;
                     // Current_AttackTime resets after Next_AttackTime seconds, the same time the
                     // reload fill takes in EnemyBehavior.
-                    Invoke("DefenderWaitForAttack", Next_AttackTime);
+                    if (!IsInvoking("DefenderWaitForAttack")) Invoke("DefenderWaitForAttack", Next_AttackTime);
                     Reload = true;
                     ref_WeaponController.StopAllCoroutines();
                 }
@@ -499,7 +499,7 @@ public class Enemy_AIController : MonoBehaviour
                 else
                 {
                     ref_WeaponController.enemyFiring = false;
-                    Invoke("DefenderWaitForAttack", Next_AttackTime);
+                    if (!IsInvoking("DefenderWaitForAttack")) Invoke("DefenderWaitForAttack", Next_AttackTime);
                     Reload = true;
                     ref_WeaponController.StopAllCoroutines();
                     StopAllCoroutines();
@@ -513,7 +513,8 @@ public class Enemy_AIController : MonoBehaviour
                 // relocates.
                 currentSearch += Time.deltaTime;
                 if (currentSearch > NextSearch)
-                { ref_WeaponController.enemyFiring = false;
+                { currentSearch = 0f;
+                    ref_WeaponController.enemyFiring = false;
                     ref_WeaponController.StopAllCoroutines();
                     StopAllCoroutines();
                     StartCoroutine(SetNewPosition());

@@ -12,8 +12,8 @@ public class Enemy_Health : MonoBehaviour
     {
         Health -= damage;
         Debug.Log("health" + Health);
-        // A hit leaving exactly 0 still plays a hit sound; only a negative result is clamped to 0.
-        if (Health < 0f)
+        // A hit leaving 0 or less kills; a negative result is clamped to 0.
+        if (Health <= 0f)
         {
             Health = 0f;
             Dead();

@@ -17,11 +17,10 @@ public class Grenade : MonoBehaviour
     {      
         foreach (Collider collision in Physics.OverlapSphere(transform.position, 5))
         {
-            // If the first collider found is an Enemy, the method returns with no explosion and no
-            // damage.
+            // Enemies in the blast are skipped; they take no damage from it.
             if (collision.gameObject.transform.tag.Equals("Enemy"))
             {
-                return;
+                continue;
             }
             else if (collision.gameObject.transform.tag.Equals("Player"))
             {

@@ -264,7 +264,7 @@ public class IntegrationManager : MonoBehaviour
 	public void StartUnityAds()
 	{
 		string androidGameId = null;
-		androidGameId = UnityAds_AndroidID;
+		androidGameId = Application.platform == RuntimePlatform.IPhonePlayer ? UnityAds_iOSID : UnityAds_AndroidID;
 	
 
 		if(string.IsNullOrEmpty(androidGameId))
@@ -331,11 +331,9 @@ public class IntegrationManager : MonoBehaviour
 		{
 		case ShowResult.Finished:
 				 UnityEngine.Debug.Log ("Video completed. User rewarded credits.");
-			if (NeedPopup) {
-				
 				if("Missile".Equals(_reward)){
 					int xxx=PlayerPrefs.GetInt("TotalMissile");
-					PlayerPrefs.SetInt("TotalMissile",xxx+2);
+					PlayerPrefs.SetInt("TotalMissile",xxx+_value);
 					UIManager mainmenu=FindObjectOfType<UIManager>();
 
 					if(mainmenu!=null){
@@ -345,21 +343,19 @@ public class IntegrationManager : MonoBehaviour
 			}
 			else if("Cash".Equals(_reward)){
 				int xxx=PlayerPrefs.GetInt("TotalCash");
-				PlayerPrefs.SetInt("TotalCash",xxx+100);
+				PlayerPrefs.SetInt("TotalCash",xxx+_value);
 				UIManager mainmenu=FindObjectOfType<UIManager>();
 				
 				if(mainmenu!=null){
                    mainmenu.ShowCashCongrats();
 				}
 				}
-			else {
+			else if (NeedPopup) {
 				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				myPopup.GetComponent<PopUp> ().setPopUp ("Get your reward", "You have completed the video, collect your reward ", "Collect", "ok");
 			}
-
-		}
 
 
 			break;
@@ -738,6 +734,7 @@ public class IntegrationManager : MonoBehaviour
 			   				notif [i].SetIconName ("notification_icon_name");
 							notif [i].SetSoundName ("notification_sound_name");
 							notif [i].SetVibration (true);
+							Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification (notif [i]);
 		}
 		
 	}
@@ -997,6 +994,7 @@ public class IntegrationManager : MonoBehaviour
 		if(Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
 			if(Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto != null) {
 				Texture2D avatar = Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto;
+				if (PlayerIcon.overrideSprite == null || PlayerIcon.overrideSprite.texture != avatar)
 				PlayerIcon.overrideSprite = Sprite.Create( avatar, new Rect(0, 0, avatar.width, avatar.height), new Vector2(0.5f, 0.5f),100.0f);
 			} else {
 				if(!isAvatarLoaded) {

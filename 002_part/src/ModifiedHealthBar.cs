@@ -108,7 +108,7 @@ public class ModifiedHealthBar : MonoBehaviour
             healthPanelOffset = 4f;
 
         }
-        else if (FOV <= 10 && Distance <= 45)
+        else if (FOV <= 10 && Distance <= 45 && Distance > 20)
         {
             healthPanelOffset = 2.75f;
 
@@ -128,10 +128,10 @@ public class ModifiedHealthBar : MonoBehaviour
 
     void OnDestroy()
     {
-        // The panel is hidden rather than destroyed when the enemy goes away.
+        // The panel lives under the canvas, so it goes with the enemy here.
         if (HP)
         {
-            HP.SetActive(false);
+            Destroy(HP);
         }
     }
 }

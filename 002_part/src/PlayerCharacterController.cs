@@ -16,7 +16,7 @@ public class PlayerCharacterController : MonoBehaviour {
 	/// The Animator must define the float parameters "Vertical" and "Horizontal" and the bool
 	/// parameter "Fire".
 	/// </summary>
-	void FixedUpdate () {
+	void Update () {
 		// Axis values range from -1 to 1 and are passed to the Animator unchanged.
 		float h = Input.GetAxis("Horizontal");
 		float v = Input.GetAxis("Vertical");

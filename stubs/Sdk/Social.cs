@@ -2,7 +2,7 @@
 // UM_GameServiceManager, the GK_* Game Center types, GameCenterManager, IOSNativePopUpManager,
 // AndroidNotificationBuilder, AndroidNotificationManager) and the engine's UnityEngine.SocialPlatforms.
 // Shares print what is shared; game services connect a local player and keep submitted scores;
-// notification builders keep what is set on them.
+// notification builders keep what is set on them; scheduling and cancelling are printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -132,6 +132,7 @@ public class AndroidNotificationManager : MonoBehaviour
     public event Action<int> OnNotificationIdLoaded;
     /// <summary>The app is never launched from a notification here, so no id is loaded.</summary>
     public void LocadAppLaunchNotificationId() { }
+    public void ScheduleLocalNotification(AndroidNotificationBuilder builder) { Debug.Log("[notifications] scheduled #" + builder.Id + " in " + builder.Time + " s"); }
     public void CancelAllLocalNotifications() { Debug.Log("[notifications] all cancelled"); }
 }
 

@@ -42,6 +42,7 @@ namespace UnityEngine
             destroyQueue.Clear(); loads.Clear(); Log.Clear(); Resources.Clear(); Input.Clear(); GUI.Clear();
             building = 0; fixedTime = 0; pendingScene = null; SceneIndex = -1;
             Time.Reset();
+            Application.platform = RuntimePlatform.Android;
         }
 
         public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }

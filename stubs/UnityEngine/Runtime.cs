@@ -31,6 +31,8 @@ namespace UnityEngine
     {
         /// <summary>The identifier this build runs as; none of the names the overlay's check lets through.</summary>
         public const string identifier = "org.example.robots.standin";
+        /// <summary>The stand-in runs as an Android build; a test may set another platform.</summary>
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string bundleIdentifier { get { return identifier; } }
         public static string productName { get { return "Robots"; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
@@ -131,6 +133,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { None, Escape, Space, Return, Backspace, Tab, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0 }
+    public enum RuntimePlatform { Android, IPhonePlayer }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
