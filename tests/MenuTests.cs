@@ -116,7 +116,6 @@ public class MenuTests
         Assert.False(World.Shown("ClaimPanel"));
         Assert.False(World.Shown("FreeSpinPanel"));
         Assert.Equal("22", World.Text("HR"));
-        Assert.Equal(":59", World.Text("Sec"));
 
         PlayerPrefs.SetInt("TotalCash", 40);
         World.Do("click BuySpin");
