@@ -141,7 +141,7 @@ public class DailyBonusUiController : MonoBehaviour
     /// </summary>
     public void ShowCoins_Effect_And_Sound(int id)
     {
-        GameObject CoinEffect = Instantiate(CoinsEffect, transform.position, Quaternion.identity) as GameObject;
+        GameObject CoinEffect = Instantiate(CoinsEffect, transform.position, Quaternion.identity);
         CoinEffect.transform.parent = RewardImages[id].transform;
         CoinEffect.transform.position = RewardImages[id].transform.position;
         // The effect is turned 180 degrees about Y, presumably so it faces the UI camera.

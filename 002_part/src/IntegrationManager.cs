@@ -351,7 +351,7 @@ public class IntegrationManager : MonoBehaviour
 				}
 				}
 			else if (NeedPopup) {
-				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				myPopup.GetComponent<PopUp> ().setPopUp ("Get your reward", "You have completed the video, collect your reward ", "Collect", "ok");
@@ -362,7 +362,7 @@ public class IntegrationManager : MonoBehaviour
 		case ShowResult.Skipped:
 				UnityEngine.Debug.LogWarning("Video was skipped.");
 				if (NeedPopup) {
-					GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+					GameObject myPopup = Instantiate (PopUpObj);
 					myPopup.name = "MyPopup";
 					myPopup.transform.SetParent (CanvasObj.transform, false);
 					myPopup.GetComponent<PopUp> ().setPopUp ("Video Skipped", "You have skipped the video, try again  ", "OK", "ok");
@@ -372,7 +372,7 @@ public class IntegrationManager : MonoBehaviour
 		case ShowResult.Failed:
 			UnityEngine.Debug.LogError("Video failed to show.");
 				if (NeedPopup) {
-					GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+					GameObject myPopup = Instantiate (PopUpObj);
 					myPopup.name = "MyPopup";
 					myPopup.transform.SetParent (CanvasObj.transform, false);
 					myPopup.GetComponent<PopUp> ().setPopUp ("Video Failed", "Check you internet connection", "OK", "ok");
@@ -455,7 +455,7 @@ public class IntegrationManager : MonoBehaviour
 					if(NeedPopup){
 					    TopBarUI obj=FindObjectOfType<TopBarUI>();		
 						GameObject popup = obj.popUp;
-						GameObject myPopup =(GameObject)Instantiate (popup);
+						GameObject myPopup = Instantiate (popup);
 						myPopup.GetComponent<PopUp> ().setPopUp ("Video Reward", "You have been rewarded with 100 Cash.", "CONTINUE", "IncCash");
 					   	myPopup.name = "VideoCompleted";
 						myPopup.gameObject.transform.SetParent (obj.gameObject.transform.parent.transform , false);
@@ -463,7 +463,7 @@ public class IntegrationManager : MonoBehaviour
 				}
 				
 				if (adState.Equals("incentivized_result_incomplete") && NeedPopup) {
-						GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+						GameObject myPopup = Instantiate (PopUpObj);
 						myPopup.name = "MyPopup";
 						myPopup.transform.SetParent (CanvasObj.transform, false);
 						myPopup.GetComponent<PopUp> ().setPopUp ("Video incompleted", "Check you internet connection (heyzapp)", "OK", "ok");
@@ -475,7 +475,7 @@ public class IntegrationManager : MonoBehaviour
 			HZIncentivizedAd.Show ();
 		}
 		else if (NeedPopup) {
-				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				myPopup.GetComponent<PopUp> ().setPopUp ("Video Unavailable", "Check you internet connection (heyzapp)", "OK", "ok");
@@ -550,7 +550,7 @@ public class IntegrationManager : MonoBehaviour
 		if(NeedPopup){
 			TopBarUI obj=FindObjectOfType<TopBarUI>();		
 		GameObject popup = obj.popUp;
-		GameObject myPopup =(GameObject)Instantiate (popup);
+		GameObject myPopup = Instantiate (popup);
 		myPopup.GetComponent<PopUp> ().setPopUp ("Video Reward", "You have been rewarded with 100 Cash.", "CONTINUE", "IncCash");
 		myPopup.name = "VideoCompleted";
 		myPopup.gameObject.transform.SetParent (obj.gameObject.transform.parent.transform , false);
@@ -560,7 +560,7 @@ public class IntegrationManager : MonoBehaviour
 	void didCloseRewardedVideo(CBLocation location) {
 		
 		if (NeedPopup) {
-			GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+			GameObject myPopup = Instantiate (PopUpObj);
 			myPopup.name = "MyPopup";
 			myPopup.transform.SetParent (CanvasObj.transform, false);
 			myPopup.GetComponent<PopUp> ().setPopUp ("Video incompleted", "Check you internet connection", "OK", "ok");
@@ -608,7 +608,7 @@ public class IntegrationManager : MonoBehaviour
 	void In_App_PopUps(string MSG)
 	{
 
-		GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+		GameObject myPopup = Instantiate (PopUpObj);
 		myPopup.name = "MyPopup";
 		myPopup.transform.SetParent (CanvasObj.transform, false);
 		string gm = "Successful purchased: " + MSG;
@@ -625,7 +625,7 @@ public class IntegrationManager : MonoBehaviour
 			
 		} else {
 			if (NeedPopup) {
-				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				string gm="Successful purchased: "+result.product.id+ " =>Failed (Inapp)";
@@ -654,7 +654,7 @@ public class IntegrationManager : MonoBehaviour
 			AndroidInAppPurchaseManager.Instance.Purchase("android.test.Purchased");
 		} else {
 			if (NeedPopup) {
-				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				string gm="Inapp manager not initiated (Inapp)";
@@ -667,7 +667,7 @@ public class IntegrationManager : MonoBehaviour
 		if(UM_InAppPurchaseManager.Client.IsConnected) {
 			if(UM_InAppPurchaseManager.Client.IsProductPurchased(InAppID)) {
 				if (NeedPopup) {
-					GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+					GameObject myPopup = Instantiate (PopUpObj);
 					myPopup.name = "MyPopup";
 					myPopup.transform.SetParent (CanvasObj.transform, false);
 					string gm="You have already purchased this product: "+InAppID+ " (Inapp)";
@@ -680,7 +680,7 @@ public class IntegrationManager : MonoBehaviour
 			}
 		} else {
 			if (NeedPopup) {
-				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				string gm="Inapp manager not initiated (Inapp)";
@@ -695,7 +695,7 @@ public class IntegrationManager : MonoBehaviour
 			UM_InAppPurchaseManager.Client.Purchase (InAppID);
 		} else {
 			if (NeedPopup) {
-				GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
 				string gm="Inapp manager not initiated (Inapp)";
@@ -761,7 +761,7 @@ public class IntegrationManager : MonoBehaviour
 
 	void OnNotificationIdLoaded(int notificationid) {
 		if (NeedPopup) {
-			GameObject myPopup =(GameObject)Instantiate (PopUpObj);
+			GameObject myPopup = Instantiate (PopUpObj);
 			myPopup.name = "MyPopup";
 			myPopup.transform.SetParent (CanvasObj.transform, false);
 			string gm="App was laucnhed with notification id: "+notificationid.ToString()+ " (Local Notifications)";

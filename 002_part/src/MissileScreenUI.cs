@@ -45,13 +45,13 @@ public class MissileScreenUI : MonoBehaviour
 		// appears. The last setPopUp argument is the action key.
 		if(missilePackList[0]<=Constants.GetTotalCash())
 		{
-		GameObject popup = Instantiate(popUp) as GameObject;
+		GameObject popup = Instantiate(popUp);
 		popup.GetComponent<PopUp>().setPopUp("提示","是否确定购买？","确定","MissilePack0");
 		popup.transform.SetParent(parent.transform,false);
 		}
 		else
 		{
-			GameObject popup = Instantiate(popUp) as GameObject;
+			GameObject popup = Instantiate(popUp);
 			popup.GetComponent<PopUp>().setPopUp("钞票不足" , "钞票不足！你可以在游戏中获取更多钞票","确定","ok");
 			popup.transform.SetParent(parent.transform,false);
 		}
@@ -63,13 +63,13 @@ public class MissileScreenUI : MonoBehaviour
 			
 			if(missilePackList[1]<=Constants.GetTotalCash())
 			{
-				GameObject popup = Instantiate(popUp) as GameObject;
+				GameObject popup = Instantiate(popUp);
 				popup.GetComponent<PopUp>().setPopUp("提示","是否确定购买？","确定","MissilePack1");
                 popup.transform.SetParent(parent.transform,false);
 			}
 			else
 			{
-				GameObject popup = Instantiate(popUp) as GameObject;
+				GameObject popup = Instantiate(popUp);
                 popup.GetComponent<PopUp>().setPopUp("钞票不足", "钞票不足，你可以在游戏中获取更多钞票","确定", "ok");
                 popup.transform.SetParent(parent.transform,false);
 			}
@@ -81,12 +81,12 @@ public class MissileScreenUI : MonoBehaviour
 			
 			if(missilePackList[2]<=Constants.GetTotalCash())
 			{
-				GameObject popup = Instantiate(popUp) as GameObject;
+				GameObject popup = Instantiate(popUp);
 				popup.GetComponent<PopUp>().setPopUp("提示","是否确定购买？","确定","MissilePack2");
                 popup.transform.SetParent(parent.transform,false);
 			}else
 			{
-				GameObject popup = Instantiate(popUp) as GameObject;
+				GameObject popup = Instantiate(popUp);
 				popup.GetComponent<PopUp>().setPopUp("钞票不足","没有足够的钞票！你可以在游戏中获取更多！","确定","ok");
 				popup.transform.SetParent(parent.transform,false);
 			}

@@ -82,7 +82,7 @@ public class TopBarUI : MonoBehaviour
         if (GameController.Instance.soundController != null)
             GameController.Instance.soundController.ButtonClick();
 
-        GameObject obj = Instantiate(popUp) as GameObject;
+        GameObject obj = Instantiate(popUp);
         // The last argument is the action key the popup acts on when confirmed.
         obj.GetComponent<PopUp>().setPopUp("Watch Video", "Watch Video to get Cash.", "Watch Video", "watch_video");
         // false keeps the popup's local layout instead of its world position.

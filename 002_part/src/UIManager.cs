@@ -144,7 +144,7 @@ public class UIManager : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
         GameController.Instance.ref_InGameController.ref_MouseLooking.turnOfCrossHair = false;
 
-        GameObject obj = Instantiate(LevelComppleteUI_Prefab) as GameObject;
+        GameObject obj = Instantiate(LevelComppleteUI_Prefab);
         obj.transform.SetParent(UIParent.transform, false);
         IntegrationManager.Instance.ShowUnity_SkipableVideo();
     }
@@ -168,7 +168,7 @@ public class UIManager : MonoBehaviour
         // The pause prefab's Resume sets timeScale back to 1 and destroys itself.
         Time.timeScale = 0;
         GameController.Instance.ref_InGameController.ref_MouseLooking.turnOfCrossHair = false;
-        GameObject obj = Instantiate(Pause_Prefab) as GameObject;
+        GameObject obj = Instantiate(Pause_Prefab);
         obj.transform.SetParent(UIParent.transform, false);
         if (IntegrationManager.Instance != null)
         {

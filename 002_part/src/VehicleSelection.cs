@@ -149,13 +149,13 @@ public class VehicleSelection : MonoBehaviour
         {
             // The check uses <=, so a price equal to the current cash is still allowed.
             if (vehiclePrice_val [id] <= Constants.GetTotalCash ()) {
-                GameObject go = Instantiate (popUp) as GameObject;
+                GameObject go = Instantiate (popUp);
                 // The "Vehicle_" + id tag travels with the popup. The unlock itself is not done
                 // here.
                 go.GetComponent<PopUp> ().setPopUp ("提示", "是否确定解锁？", "确定", "Vehicle_" + id);
                 go.transform.SetParent (parent.transform, false);
             } else {
-				GameObject go = Instantiate (popUp) as GameObject;
+				GameObject go = Instantiate (popUp);
 				go.GetComponent<PopUp> ().setPopUp ("钞票不足", "钞票不足，你可以在游戏中获取更多钞票！", "确定", "ok");
 				go.transform.SetParent (parent.transform, false);
 			}
