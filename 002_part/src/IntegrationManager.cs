@@ -263,11 +263,10 @@ public class IntegrationManager : MonoBehaviour
 
 	public void StartUnityAds()
 	{
-		string androidGameId = null;
-		androidGameId = Application.platform == RuntimePlatform.IPhonePlayer ? UnityAds_iOSID : UnityAds_AndroidID;
+		string gameId = Application.platform == RuntimePlatform.IPhonePlayer ? UnityAds_iOSID : UnityAds_AndroidID;
 	
 
-		if(string.IsNullOrEmpty(androidGameId))
+		if(string.IsNullOrEmpty(gameId))
 		{
 			UnityEngine.Debug.LogError("Failed to initialize Unity Ads. Game ID is null or empty.");
 		}
@@ -285,12 +284,12 @@ public class IntegrationManager : MonoBehaviour
 			else
 			{
 				// Pass in true to enable Unity Ad's test ads.
-				UnityEngine.Debug.Log(string.Format("Initialize Unity Ads using Game ID {0} with Test Mode {1}.", androidGameId, UnityTestAds ? "enabled" : "disabled"));
+				UnityEngine.Debug.Log(string.Format("Initialize Unity Ads using Game ID {0} with Test Mode {1}.", gameId, UnityTestAds ? "enabled" : "disabled"));
 				
 				if(UnityTestAds)
-					Advertisement.Initialize (androidGameId, UnityTestAds);
+					Advertisement.Initialize (gameId, UnityTestAds);
 				else
-					Advertisement.Initialize (androidGameId);
+					Advertisement.Initialize (gameId);
 				
 			}
 		}
@@ -332,22 +331,22 @@ public class IntegrationManager : MonoBehaviour
 		case ShowResult.Finished:
 				 UnityEngine.Debug.Log ("Video completed. User rewarded credits.");
 				if("Missile".Equals(_reward)){
-					int xxx=PlayerPrefs.GetInt("TotalMissile");
-					PlayerPrefs.SetInt("TotalMissile",xxx+_value);
-					UIManager mainmenu=FindObjectOfType<UIManager>();
+					int missiles=PlayerPrefs.GetInt("TotalMissile");
+					PlayerPrefs.SetInt("TotalMissile",missiles+_value);
+					UIManager uiManager=FindObjectOfType<UIManager>();
 
-					if(mainmenu!=null){
-					mainmenu.ShowMissileCongstPanel();
-					mainmenu.UpdateMissileText();
+					if(uiManager!=null){
+					uiManager.ShowMissileCongstPanel();
+					uiManager.UpdateMissileText();
 					} 
 			}
 			else if("Cash".Equals(_reward)){
-				int xxx=PlayerPrefs.GetInt("TotalCash");
-				PlayerPrefs.SetInt("TotalCash",xxx+_value);
-				UIManager mainmenu=FindObjectOfType<UIManager>();
+				int cash=PlayerPrefs.GetInt("TotalCash");
+				PlayerPrefs.SetInt("TotalCash",cash+_value);
+				UIManager uiManager=FindObjectOfType<UIManager>();
 				
-				if(mainmenu!=null){
-                   mainmenu.ShowCashCongrats();
+				if(uiManager!=null){
+                   uiManager.ShowCashCongrats();
 				}
 				}
 			else if (NeedPopup) {
@@ -611,8 +610,8 @@ public class IntegrationManager : MonoBehaviour
 		GameObject myPopup = Instantiate (PopUpObj);
 		myPopup.name = "MyPopup";
 		myPopup.transform.SetParent (CanvasObj.transform, false);
-		string gm = "Successful purchased: " + MSG;
-		myPopup.GetComponent<PopUp> ().setPopUp ("Purchase success", gm, "OK", "ok");
+		string message = "Successful purchased: " + MSG;
+		myPopup.GetComponent<PopUp> ().setPopUp ("Purchase success", message, "OK", "ok");
 	}
 	
 	void OnPurchaseFlowFinishedAction(UM_PurchaseResult result) {	
@@ -628,8 +627,8 @@ public class IntegrationManager : MonoBehaviour
 				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
-				string gm="Successful purchased: "+result.product.id+ " =>Failed (Inapp)";
-				myPopup.GetComponent<PopUp>().setPopUp("Purchase Failed", gm , "OK", "ok");
+				string message="Successful purchased: "+result.product.id+ " =>Failed (Inapp)";
+				myPopup.GetComponent<PopUp>().setPopUp("Purchase Failed", message , "OK", "ok");
 			}
 			//failed
 		}
@@ -657,8 +656,8 @@ public class IntegrationManager : MonoBehaviour
 				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
-				string gm="Inapp manager not initiated (Inapp)";
-				myPopup.GetComponent<PopUp>().setPopUp("Error", gm , "OK", "ok");
+				string message="Inapp manager not initiated (Inapp)";
+				myPopup.GetComponent<PopUp>().setPopUp("Error", message , "OK", "ok");
 			}
 		}
 	}
@@ -670,8 +669,8 @@ public class IntegrationManager : MonoBehaviour
 					GameObject myPopup = Instantiate (PopUpObj);
 					myPopup.name = "MyPopup";
 					myPopup.transform.SetParent (CanvasObj.transform, false);
-					string gm="You have already purchased this product: "+InAppID+ " (Inapp)";
-					myPopup.GetComponent<PopUp>().setPopUp("Already purchased", gm , "OK", "ok");
+					string message="You have already purchased this product: "+InAppID+ " (Inapp)";
+					myPopup.GetComponent<PopUp>().setPopUp("Already purchased", message , "OK", "ok");
 				}
 				
 			} else {
@@ -683,8 +682,8 @@ public class IntegrationManager : MonoBehaviour
 				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
-				string gm="Inapp manager not initiated (Inapp)";
-				myPopup.GetComponent<PopUp>().setPopUp("Error", gm , "OK", "ok");
+				string message="Inapp manager not initiated (Inapp)";
+				myPopup.GetComponent<PopUp>().setPopUp("Error", message , "OK", "ok");
 			}
 			
 		}
@@ -698,8 +697,8 @@ public class IntegrationManager : MonoBehaviour
 				GameObject myPopup = Instantiate (PopUpObj);
 				myPopup.name = "MyPopup";
 				myPopup.transform.SetParent (CanvasObj.transform, false);
-				string gm="Inapp manager not initiated (Inapp)";
-				myPopup.GetComponent<PopUp>().setPopUp("Error", gm , "OK", "ok");
+				string message="Inapp manager not initiated (Inapp)";
+				myPopup.GetComponent<PopUp>().setPopUp("Error", message , "OK", "ok");
 			}
 		}
 	}
@@ -764,8 +763,8 @@ public class IntegrationManager : MonoBehaviour
 			GameObject myPopup = Instantiate (PopUpObj);
 			myPopup.name = "MyPopup";
 			myPopup.transform.SetParent (CanvasObj.transform, false);
-			string gm="App was laucnhed with notification id: "+notificationid.ToString()+ " (Local Notifications)";
-			myPopup.GetComponent<PopUp>().setPopUp("Notification ", gm , "OK", "ok");
+			string message="App was laucnhed with notification id: "+notificationid.ToString()+ " (Local Notifications)";
+			myPopup.GetComponent<PopUp>().setPopUp("Notification ", message , "OK", "ok");
 		}
 	}
 
