@@ -11,7 +11,7 @@ public class BurnOutShader : MonoBehaviour
     public Material burnOutMat;
     public bool burnedMesh;
     public float burnOuTime;
-    private float BurnBurnTime;
+    private float burningTime;
 
     private void Start()
     {
@@ -27,10 +27,10 @@ public class BurnOutShader : MonoBehaviour
     {
        if (burnedMesh)
         {
-            BurnBurnTime = BurnBurnTime + Time.deltaTime;
+            burningTime = burningTime + Time.deltaTime;
             // After 5 seconds of burning, updates stop and the object is destroyed 10 seconds
             // later.
-            if (BurnBurnTime > 5f)
+            if (burningTime > 5f)
             {
                 burnedMesh = false;
                 Invoke("DestoryThis", 10f);
@@ -38,7 +38,7 @@ public class BurnOutShader : MonoBehaviour
             for (int i = 0; i < allRenderer.Count; i++)
             {
                 allRenderer[i].material = burnOutMat;
-                allRenderer[i].material.SetFloat(BurnoutID, Mathf.Lerp(0f, 2f, burnOuTime * BurnBurnTime));
+                allRenderer[i].material.SetFloat(BurnoutID, Mathf.Lerp(0f, 2f, burnOuTime * burningTime));
             }
         }
     }
