@@ -153,17 +153,15 @@ public class Enemy_AIController : MonoBehaviour
     private void CharacterMove(Vector3 move)
     {
         move = transform.InverseTransformDirection(move);
-        // turnAmount and forwardAmount hold the same angle in degrees and radians. forwardAmount
-        // only feeds the test below.
-        float turnAmount = Mathf.Atan2(move.x, move.z) * Mathf.Rad2Deg;
-        float forwardAmount = Mathf.Atan2(move.x, move.z);
-        float TurnNum = move.z;
-        if (TurnNum != 0f || forwardAmount != 0)
+        // turnAngle is the heading in radians; it only feeds the test below.
+        float turnAngle = Mathf.Atan2(move.x, move.z);
+        float forwardAmount = move.z;
+        if (forwardAmount != 0f || turnAngle != 0)
         {
-            animator.SetFloat("Vertical", TurnNum);
+            animator.SetFloat("Vertical", forwardAmount);
             // Only local z moves the body. Sideways input (x=1, z=0) passes the test but
             // translates 0. With z=1, maxSpeed 7 and a 0.02 s step, it moves 0.14 units.
-            Vector3 velocity = new Vector3(0, 0, TurnNum * maxSpeed * Time.deltaTime);
+            Vector3 velocity = new Vector3(0, 0, forwardAmount * maxSpeed * Time.deltaTime);
             transform.Translate(velocity);
 
         }
