@@ -131,7 +131,7 @@ public class calculatePosition : MonoBehaviour {
 		for(int i = 0 ; i < cams.Length - 1 ; i++){
 			
 			temp += lapDistance;
-			camsDistance[i + 1] = 1000;
+			camsDistance[i + 1] = lapDistance;
 		}
 		
 		totalLapDistance = temp;
