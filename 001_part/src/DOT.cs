@@ -70,40 +70,40 @@ public class DOT : MonoBehaviour
     void draw_back()
     {
 
-        GUIStyle bb = new GUIStyle();
-        bb.alignment = TextAnchor.MiddleCenter;
-        bb.fontSize = 25;
-        bb.normal.textColor = Color.white;
-        bb.normal.background = (Texture2D)tex_background;
+        GUIStyle style = new GUIStyle();
+        style.alignment = TextAnchor.MiddleCenter;
+        style.fontSize = 25;
+        style.normal.textColor = Color.white;
+        style.normal.background = (Texture2D)tex_background;
 
-        if (GUI.Button(rect_background[0], "", bb)) { notif(1); }
-        if (GUI.Button(rect_background[1], "", bb)) { notif(1); }
-        if (GUI.Button(rect_background[2], "", bb)) { notif(1); }
-        if (GUI.Button(rect_background[3], "", bb)) { notif(1); }
+        if (GUI.Button(rect_background[0], "", style)) { notif(1); }
+        if (GUI.Button(rect_background[1], "", style)) { notif(1); }
+        if (GUI.Button(rect_background[2], "", style)) { notif(1); }
+        if (GUI.Button(rect_background[3], "", style)) { notif(1); }
     }
 
     void draw_coins()
     {
 
-        GUIStyle bb = new GUIStyle();
-        bb.alignment = TextAnchor.MiddleCenter;
-        bb.fontSize = 25;
-        bb.normal.textColor = Color.white;
-        bb.normal.background = (Texture2D)tex_coins;
+        GUIStyle style = new GUIStyle();
+        style.alignment = TextAnchor.MiddleCenter;
+        style.fontSize = 25;
+        style.normal.textColor = Color.white;
+        style.normal.background = (Texture2D)tex_coins;
 
-        if (GUI.Button(rect_coins, "", bb)) { notif(2); }
+        if (GUI.Button(rect_coins, "", style)) { notif(2); }
     }
 
     void draw_close()
     {
 
-        GUIStyle bb = new GUIStyle();
-        bb.alignment = TextAnchor.MiddleCenter;
-        bb.fontSize = 25;
-        bb.normal.textColor = Color.white;
-        bb.normal.background = (Texture2D)tex_close;
+        GUIStyle style = new GUIStyle();
+        style.alignment = TextAnchor.MiddleCenter;
+        style.fontSize = 25;
+        style.normal.textColor = Color.white;
+        style.normal.background = (Texture2D)tex_close;
 
-        if (GUI.Button(rect_close, "", bb)) { notif(3); }
+        if (GUI.Button(rect_close, "", style)) { notif(3); }
     }
 
     bool tex_nul()
@@ -145,8 +145,8 @@ public class DOT : MonoBehaviour
         // Layout is authored for a 1920x1080 screen and scaled per axis, so aspect ratio is not
         // kept. For example, on 1280x720 the coins rect (480, 270, 960, 540) becomes (320, 180,
         // 640, 360).
-        Rect wei = new Rect(befor.x * width / 1920, befor.y * height / 1080, befor.width * width / 1920, befor.height * height / 1080);
-        return wei;
+        Rect scaled = new Rect(befor.x * width / 1920, befor.y * height / 1080, befor.width * width / 1920, befor.height * height / 1080);
+        return scaled;
     }
 
     string noti = "com.unity3d.player.y";
